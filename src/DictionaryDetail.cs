@@ -1,6 +1,7 @@
 using System;
 using Sce.PlayStation.Core;
 using Sce.PlayStation.HighLevel.UI;
+using ObteVia;
 
 /// <summary>
 /// Picture-book page for one monster, opened from the list scene and returning to it with the same

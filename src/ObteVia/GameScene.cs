@@ -89,6 +89,10 @@ namespace ObteVia
 		
 		public void Start (){
 			BgmManager.Play("BasicA", true, 1.0f);
+			// Without the first-run help nothing else unpauses the game.
+			if(!isFirst){
+				App.isGamePause = false;
+			}
         }
 		
 		#region TapHandler

@@ -23,9 +23,9 @@ namespace ObteVia
 		/// <param name="enableDepthTest">If set to <c>true</c> enables depth test.</param>
 		private static ImagePanel getPanel (Vector3 pos, float width, string fileAddr, float alpha = 1, int lifeSpan = 0, bool enableDepthTest = false)
 		{
-			// Panels go into the root widget cache when created, so callers only configure them
-			// and keep no reference.
-			var panel = BodySpriteFactory.Create<ImagePanel> (JVector.Zero, isAddRootWidgetcache: true);
+			// Panels go onto the stage when created, so callers only configure them and keep no
+			// reference.
+			var panel = BodySpriteFactory.Create<ImagePanel> (JVector.Zero, addStage: true);
 			panel.Init (pos, width, fileAddr, alpha, lifeSpan);
 			panel.enableOrtho = false;
 			panel.enableDepthTest = enableDepthTest;
