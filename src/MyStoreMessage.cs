@@ -9,8 +9,8 @@ using Sce.PlayStation.Core.Imaging;
 /// </summary>
 public class MyStoreMessage : Dialog
 {
-    Label Label_1;
-    Button Button_1;
+    protected Label Label_1;
+    protected Button Button_1;
 
     private void InitializeWidget()
     {
@@ -84,6 +84,16 @@ public class MyStoreMessage : Dialog
         // The constructor shows the dialog itself; callers only need to create it.
         Show();
     }
+
+    /// <summary>
+    /// The same dialog for a subclass, which wires the buttons and shows it.
+    /// </summary>
+    protected MyStoreMessage():base(null, null)
+    {
+        InitializeWidget();
+        setSizeonShowing ();
+    }
+
     void setSizeonShowing()
     {
         Showing += (object sender, EventArgs e) => {
