@@ -13,7 +13,7 @@ using Sce.PlayStation.HighLevel.UI;
 
 namespace Sce.PlayStation.Core.Input
 {
-	public enum TouchStatus { None, Down, Up, Move }
+	public enum TouchStatus { None, Down, Up }
 
 	/// <summary>X and Y run from -0.5 to 0.5 across the screen, with the origin at its centre.</summary>
 	public struct TouchData

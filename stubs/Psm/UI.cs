@@ -13,13 +13,13 @@ using Sce.PlayStation.Core.Input;
 namespace Sce.PlayStation.HighLevel.UI
 {
 	[Flags]
-	public enum Anchors { None = 0, Top = 1, Bottom = 2, Height = 4, Left = 8, Right = 16, Width = 32 }
-	public enum FourWayDirection { Up, Down, Left, Right }
-	public enum HorizontalAlignment { Left, Center, Right }
-	public enum VerticalAlignment { Top, Middle, Bottom }
-	public enum LineBreak { Character, Word }
-	public enum LayoutOrientation { Horizontal, Vertical }
-	public enum ScrollBarVisibility { Visible, ScrollableVisible, Invisible }
+	public enum Anchors { None = 0, Top = 1, Bottom = 2, Height = 4, Left = 8, Right = 16 }
+	public enum FourWayDirection { Left }
+	public enum HorizontalAlignment { Center }
+	public enum VerticalAlignment { Top }
+	public enum LineBreak { Character }
+	public enum LayoutOrientation { Horizontal }
+	public enum ScrollBarVisibility { ScrollableVisible }
 	public enum FadeInEffectInterpolator { EaseOutQuad }
 	public enum FadeOutEffectInterpolator { EaseOutQuad }
 

@@ -36,12 +36,15 @@ namespace ObteVia.Tests
 		}
 
 		[Fact]
-		public void ASaveLoadsBackAndATamperedOrMissingOneIsRefused()
+		public void TheGameSavesEveryIntervalAndTheSaveLoadsBackWhileATamperedOneIsRefused()
 		{
 			Device.Play();
 			App.game.stockCoin.SetStock(1234);
 			App.game.stockTicket.ticket = 7;
-			Game.userBasicInfo.Save();
+			typeof(UserBasicInfo).GetField("interval", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(Game.userBasicInfo, 0.0);
+			Assert.False(File.Exists("/Documents/savedata.dat"));
+			Device.Frame();
+			Assert.True(File.Exists("/Documents/savedata.dat"));
 			App.game.stockCoin.SetStock(1);
 			App.game.stockTicket.ticket = 0;
 
