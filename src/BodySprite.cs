@@ -79,7 +79,7 @@ public class BodySprite
 
     public void SetAnimationEnable(bool flag = true)
     {
-        enableAnimation = true;
+        enableAnimation = flag;
 
         model.SetCurrentMotion(0, 0);
         model.Animate(0.01f);

@@ -470,7 +470,7 @@ public class MenuDialog : CPDialog
                     // is shown.
                     if (imageBox.Image == null)
                     {
-                        imageBox.Image = new ImageAsset("Application/assets/images/menu/menu_select.png");
+                        imageBox.Image = new ImageAsset("/Application/assets/images/menu/menu_select.png");
                     }
                 }
                 else

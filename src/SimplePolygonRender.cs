@@ -72,14 +72,17 @@ public class SimplePolygonRender
 	}
 	public void RenderTriangle (GraphicsContext graphics, float w, float h, Vector3 pos, Matrix4 world, Vector4 color, Matrix4 orientation)
 	{
-		// Triangles and rectangles get a new buffer on every call and are not put in the cache.
+		// Triangles and rectangles get a new buffer on every call and are not put in the cache, so
+		// the buffer is released after drawing.
 		VertexBuffer vbuffer = CreateTriangle (w/2, h/2);
 		DrawVertex (graphics, vbuffer, pos, world, orientation, color);
+		vbuffer.Dispose ();
 	}
 	public void RenderRectangle (GraphicsContext graphics, float w, float h, Vector3 pos, Matrix4 world, Vector4 color, Matrix4 orientation)
 	{
 		VertexBuffer vbuffer = CreateRectangle (w/2, h/2);
 		DrawVertex (graphics, vbuffer, pos, world, orientation, color);
+		vbuffer.Dispose ();
 	}
 	public void RenderCylinder (GraphicsContext graphics, int div, float r, float h, Vector3 pos, Matrix4 world, Vector4 color, Matrix4 orientation)
 	{
@@ -111,6 +114,7 @@ public class SimplePolygonRender
 		graphics.SetVertexBuffer (0, vbuffer);
 		// LineStrip joins consecutive points, so n points draw n-1 segments.
 		graphics.DrawArrays (DrawMode.LineStrip, 0, vbuffer.VertexCount);
+		vbuffer.Dispose ();
 	}
 
 

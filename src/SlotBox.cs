@@ -191,14 +191,15 @@ public class SlotBox : BodySprite
     {
         if (CheckWin()) {
             nextSlotAction.Win();
+            nextSlotAction = null;
         }
     }
 
     /// 決められた当たり数字が出ているかを確認する
     bool CheckWin()
     {
-        // A win needs all drums stopped and a non-null action. nextSlotAction is kept after the
-        // spin, so repeated calls after one hit keep reporting a win.
+        // A win needs all drums stopped and a non-null action. CheckHit clears the action after
+        // paying it, so one hit pays once.
         return AllDrumsStopped() && nextSlotAction != null;
     }
     

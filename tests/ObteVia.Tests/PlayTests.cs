@@ -78,6 +78,13 @@ namespace ObteVia.Tests
 			Assert.True(Device.FrameUntil(() => App.game.specialEffectManager.current != null, 3000));
 			Assert.True(App.game.slotBox.AllDrumsStopped());
 			Assert.IsNotType<WallEffect>(App.game.specialEffectManager.current);
+
+			// A later check of the stopped drums pays the same hit no second time.
+			SpecialEffect hit = App.game.specialEffectManager.current;
+			App.game.slotBox.CheckHit();
+			Assert.True(Device.FrameUntil(() => hit.isDead, 2000));
+			Device.Frame();
+			Assert.Null(App.game.specialEffectManager.current);
 		}
 
 		[Theory]

@@ -18,7 +18,13 @@ namespace ObteVia.Tests
 		public void TheMenuPausesPlaySwitchesSoundAndMusicOpensTheShopAndCloseResumes()
 		{
 			Device.Play();
-			OpenMenu();
+			// The selection marker loads wherever the program runs from.
+			Directory.SetCurrentDirectory(Path.GetTempPath());
+			try {
+				OpenMenu();
+			} finally {
+				Directory.SetCurrentDirectory("/");
+			}
 			Assert.True(App.isGamePause);
 			Assert.EndsWith("menu_select.png", Device.ImageOf("Image_Select_Shop"));
 
