@@ -46,8 +46,9 @@ namespace ObteVia
 
 		private void BindUnload ()
 		{
-			// Every hide disposes the dialog, so an instance cannot be shown again after hiding.
-			this.Hiding += (sender, e) =>
+			// Every hide disposes the dialog once its hide effect has finished, so an instance cannot
+			// be shown again after hiding.
+			this.Hidden += (sender, e) =>
 				{
 					Console.WriteLine ("*** " + this.GetType ().FullName + " hiding ***");
 					Clean ();

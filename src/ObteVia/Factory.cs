@@ -16,6 +16,9 @@ namespace ObteVia
 		protected Dictionary<string,T> cache = new Dictionary<string, T>();
 		
 		public void Dispose(){
+			foreach(string key in new List<string>(cache.Keys)){
+				Remove(key);
+			}
 			cache.Clear();
 		}
 		
@@ -131,6 +134,12 @@ namespace ObteVia
 	{
 		public override BasicModel Create(string key){
 			return new BasicModel(key, (uint)0);
+		}
+		public override void Remove (string key)
+		{
+			BasicModel model = Get (key);
+			if(model != null) model.Dispose();
+			base.Remove (key);
 		}
 	}
 }

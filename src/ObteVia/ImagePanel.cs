@@ -54,6 +54,7 @@ public class ImagePanel : BodySprite
         texture = null;
         alpha = 1.0f;
         lifeSpan = 0;
+        if (vertexBuffer != null) vertexBuffer.Dispose();
         vertexBuffer = null;
         texture = null;
         enableDepthTest = true;
@@ -93,6 +94,7 @@ public class ImagePanel : BodySprite
         // Four indices in strip order give two triangles for the quad.
         var indices = new ushort[] { 0, 1, 2, 3 };
 
+        if (vertexBuffer != null) vertexBuffer.Dispose();
         vertexBuffer = new VertexBuffer(4, indices.Length,
             VertexFormat.Float3, VertexFormat.Float2, VertexFormat.Float4);
         vertexBuffer.SetIndices(indices);
@@ -260,10 +262,10 @@ namespace ObteVia
         }
         override public void Update()
         {
-            // The step is applied before base.Update, so StateStart has already set movingDelta on
-            // the first call.
-            owner.Position += movingDelta;
+            // base.Update runs StateStart on the first call, so movingDelta is set before the first
+            // step.
             base.Update();
+            owner.Position += movingDelta;
         }
     }
     public class FadeAnimation : AnimationState
@@ -281,8 +283,8 @@ namespace ObteVia
         }
         override public void Update()
         {
-            owner.SetAlpha(owner.alpha + fadingDelta);
             base.Update();
+            owner.SetAlpha(owner.alpha + fadingDelta);
         }
     }
     public class PopDialogAnimation : AnimationState
@@ -309,9 +311,9 @@ namespace ObteVia
         }
         override public void Update()
         {
+            base.Update();
             owner.Position += movingDelta;
             owner.SetSize(new Vector2(owner.width + spreadDelta.X, owner.height + spreadDelta.Y));
-            base.Update();
         }
     }
     public class FireWorkAnimation : AnimationState
@@ -334,9 +336,9 @@ namespace ObteVia
         }
         override public void Update()
         {
+            base.Update();
             owner.SetAlpha(owner.alpha + fadingDelta);
             owner.SetSize(new Vector2(owner.width + spreadDelta.X, owner.height + spreadDelta.Y));
-            base.Update();
         }
     }
     #endregion

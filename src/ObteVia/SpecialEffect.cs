@@ -149,8 +149,8 @@ namespace ObteVia
 		{
 			base.Update ();
 			owner.modelOffset += delta;
-			// Applies delta for time+1 frames, so the move overshoots dest by one step.
-			if( (frame=frame+1)>time ){ StateEnd = true;}
+			// Applies delta for time frames, so the move ends on dest.
+			if( (frame=frame+1)>=time ){ StateEnd = true;}
 		}
 	}
 	

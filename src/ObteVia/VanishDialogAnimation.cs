@@ -25,12 +25,11 @@ namespace ObteVia
 		 
 		public override void Update ()
 		{
+			base.Update ();
 			owner.Position += movingDelta;
 			// Size shrinks by a fixed step each frame; for a 200 by 100 panel over 20 frames that
 			// is 10 by 5 per frame.
 			owner.SetSize(new Vector2(owner.width - spreadDelta.X, owner.height - spreadDelta.Y));
-			
-			base.Update ();
 		}
 	}
 }

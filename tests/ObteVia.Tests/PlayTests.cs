@@ -87,6 +87,39 @@ namespace ObteVia.Tests
 			Assert.Null(App.game.specialEffectManager.current);
 		}
 
+		static ImagePanel Popup(Action show)
+		{
+			var before = App.game.stage.sprites.ToList();
+			show();
+			return App.game.stage.sprites.OfType<ImagePanel>().First(panel => !before.Contains(panel));
+		}
+
+		[Fact]
+		public void PopupsEndTheirMovesFadesAndSizesOnTheirLastFrame()
+		{
+			Device.Play();
+			var coin = new JVector(10, 0, 45);
+			float riseY = 30 + App.game.stockCoin.Stock % 6;
+			ImagePanel pop = Popup(() => PopupManager.ShowPop(coin, "/Application/assets/Textures/+1.png"));
+			ImagePanel dialog = Popup(() => PopupManager.ShowDialog("/Application/assets/Textures/wall.png", 15f));
+			ImagePanel twinkle = Popup(() => PopupManager.ShowTwinkle(coin, new Vector2(7f, 10f)));
+
+			Device.Frame(20);
+			Assert.Equal(new[] { 8.2f, riseY, 45f }, new[] { pop.Position.X, pop.Position.Y, pop.Position.Z }, new Near());
+			Assert.Equal(new[] { 35f, 15f, 15f }, new[] { dialog.Position.Y, dialog.width, dialog.height }, new Near());
+			Assert.Equal(new[] { 0f, 14f, 14f }, new[] { twinkle.alpha, twinkle.width, twinkle.height }, new Near());
+
+			// One frame before their end the fade and the vanish are one step from it.
+			Device.Frame(59);
+			Assert.Equal(new[] { 0.1f, 1.75f, 0.75f }, new[] { pop.alpha, dialog.Position.Y, dialog.width }, new Near());
+		}
+
+		class Near : System.Collections.Generic.IEqualityComparer<float>
+		{
+			public bool Equals(float x, float y) { return Math.Abs(x - y) < 0.001f; }
+			public int GetHashCode(float value) { return 0; }
+		}
+
 		[Theory]
 		[InlineData(typeof(DraculaEffect), "SpecialDracula", 6, new[] { typeof(CoinI), typeof(CoinJ) })]
 		[InlineData(typeof(FrankenEffect), "SpecialFranken", 4, new[] { typeof(CoinC), typeof(CoinD) })]

@@ -20,8 +20,9 @@ namespace ObteVia.Tests
 			Device.Play();
 			// The selection marker loads wherever the program runs from.
 			Directory.SetCurrentDirectory(Path.GetTempPath());
+			MenuDialog menu;
 			try {
-				OpenMenu();
+				menu = OpenMenu();
 			} finally {
 				Directory.SetCurrentDirectory("/");
 			}
@@ -41,9 +42,14 @@ namespace ObteVia.Tests
 				Assert.EndsWith(expected, Device.ImageOf("Image_BGM"));
 			}
 
+			// The pictures stay while the hide effect plays and are released once it is hidden.
+			int picturesWhileHiding = 0;
+			menu.Hiding += (sender, e) => picturesWhileHiding = menu.Children.OfType<ImageBox>().Count(box => box.Image != null);
 			Device.TapOn("Image_Back_Area");
 			Assert.Null(Device.TopDialog);
 			Assert.False(App.isGamePause);
+			Assert.True(picturesWhileHiding > 0);
+			Assert.All(menu.Children.OfType<ImageBox>(), box => Assert.Null(box.Image));
 
 			OpenMenu();
 			Device.TapOn("Image_Help");
