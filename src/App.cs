@@ -116,7 +116,7 @@ public class App
         perfStopwatch.Start();
         action();
         // Whole milliseconds spent in action.
-        float r = (float)perfStopwatch.ElapsedMilliseconds;
+        float r = perfStopwatch.ElapsedMilliseconds;
         perfStopwatch.Stop();
         return r;
     }

@@ -124,9 +124,7 @@ public class BodySprite
         Matrix4 scale = Matrix4.Scale(modelScale);
 
         // Matrixを合成
-        Matrix4 result = transMat * rotateMat * modelOffsetMat * scale;
-
-        return result;
+        return transMat * rotateMat * modelOffsetMat * scale;
     }
     
     public virtual void Update()

@@ -441,10 +441,9 @@ namespace ObteVia
 			// The design height follows the device aspect ratio at a fixed width of 960. A 16:9
 			// screen gives 960 * 9 / 16 = 540.
 			DesignHeight = DesignWidth * App.Height / App.Width;
-			float Scaling = 1;
 			// Layout positions below are written for a height of 544. This ratio corrects them
 			// afterwards.
-			Scaling = DesignHeight / BaseScreenHeight;
+			float Scaling = DesignHeight / BaseScreenHeight;
 
 			//背面
 			ImageBox_1.SetPosition (0, 0);

@@ -77,11 +77,9 @@ namespace ObteVia
 			
 			InitializeWidget ();
 			
-			PopUpType type = popupType;
-			
 			// Only Monster sets images; Scene leaves both image boxes empty, so nothing shows and
 			// the tap target has no picture.
-			switch (type) {
+			switch (popupType) {
 			case PopUpType.Monster:
 				ImageBox_1.Image = new ImageAsset(Language.name("/Application/assets/images/game/newzukanget.png"));
 				// The zero-based num becomes a two-digit, one-based file number, e.g. num 4 gives

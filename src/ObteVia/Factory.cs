@@ -133,7 +133,7 @@ namespace ObteVia
 	public class ModelFactory : CachedFactory<BasicModel>
 	{
 		public override BasicModel Create(string key){
-			return new BasicModel(key, (uint)0);
+			return new BasicModel(key, 0);
 		}
 		public override void Remove (string key)
 		{

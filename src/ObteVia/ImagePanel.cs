@@ -25,7 +25,7 @@ public class ImagePanel : BodySprite
     /// <summary>
     /// Position is the model offset, so moving a panel moves its quad without touching World.
     /// </summary>
-    new public Vector3 Position
+    public Vector3 Position
     {
         get { return modelOffset; }
         set { modelOffset = value; }
@@ -56,7 +56,6 @@ public class ImagePanel : BodySprite
         lifeSpan = 0;
         if (vertexBuffer != null) vertexBuffer.Dispose();
         vertexBuffer = null;
-        texture = null;
         enableDepthTest = true;
         width = 0;
         height = 0;
@@ -180,8 +179,7 @@ public class ImagePanel : BodySprite
         var worldTranslation = Matrix4.Translation(modelOffset);
         var worldScale = Matrix4.Scale(modelScale);
         // Scale is applied to the vertices first, then the translation, then World.
-        var ret = World * worldTranslation * worldScale;
-        return ret;
+        return World * worldTranslation * worldScale;
     }
     public override void Render(GraphicsContext graphics, GameShaderProgram program)
     {
@@ -258,7 +256,7 @@ namespace ObteVia
         {
             // Equal steps over animationFrame updates, e.g. moving 10 units in 5 frames steps 2
             // per update.
-            movingDelta = (destinationPos - owner.Position) / (float)animationFrame;
+            movingDelta = (destinationPos - owner.Position) / animationFrame;
         }
         override public void Update()
         {
@@ -303,8 +301,8 @@ namespace ObteVia
         {
             // The panel's current size is taken as the final size; it is zeroed and regrows in
             // equal steps until it reaches that size on the last frame.
-            movingDelta = (destinationPos - startPos) / (float)animationFrame;
-            spreadDelta = new Vector2(owner.width / (float)animationFrame, owner.height / (float)animationFrame);
+            movingDelta = (destinationPos - startPos) / animationFrame;
+            spreadDelta = new Vector2(owner.width / animationFrame, owner.height / animationFrame);
             owner.height = 0;
             owner.width = 0;
             owner.Position = startPos;
@@ -332,7 +330,7 @@ namespace ObteVia
         override public void StateStart()
         {
             fadingDelta = (destinationAlpha - owner.alpha) / animationFrame;
-            spreadDelta = new Vector2(owner.width / (float)animationFrame, owner.height / (float)animationFrame);
+            spreadDelta = new Vector2(owner.width / animationFrame, owner.height / animationFrame);
         }
         override public void Update()
         {

@@ -36,8 +36,7 @@ namespace ObteVia
 		{
 			float sumValue2 = 0f;
 			foreach(var t in table){
-				var t2 =  (float)t;
-				sumValue2 += t2;
+				sumValue2 += t;
 			}
 
 			var list = new List<float>(table);
@@ -76,8 +75,7 @@ namespace ObteVia
 			var arySum = 0f;
 			foreach (float arg in table)
 			{
-				float tRate = (float)arg;
-				arySum += tRate;
+				arySum += arg;
 			}
 
 			// 合計値から乱数を求める

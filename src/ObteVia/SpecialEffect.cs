@@ -6,7 +6,6 @@ using Sce.PlayStation.Core.Graphics;
 using Sce.PlayStation.HighLevel.Model;
 using Sce.PlayStation.Core;
 
-using System.Collections.Generic;
 using Jitter.LinearMath;
 
 namespace ObteVia
@@ -61,8 +60,7 @@ namespace ObteVia
 				string key = pTable.Next() ;
 				// Keys are resolved with Type.GetType, so each must be a type name that call can
 				// find; an unknown name gives null.
-				Type T = Type.GetType(key);
-				Coin coin = (Coin)BodySpriteFactory.Create(T, pos);
+				BodySpriteFactory.Create(Type.GetType(key), pos);
 	}
 			
 			StateEnd = true;
