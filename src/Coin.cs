@@ -93,11 +93,11 @@ public class Coin : BodySprite
         if (body.Position.Y < 10){
             isDead = true;
 
-            float liyo = 3.0f; //台との当たり判定のかかり逃げ
+            float margin = 3.0f; //台との当たり判定のかかり逃げ
             
             if (
                 38 < body.Position.Z && body.Position.Z < 120 &&
-                -(tableWidth/2 + liyo) < body.Position.X && body.Position.X < tableWidth/2 + liyo ){
+                -(tableWidth/2 + margin) < body.Position.X && body.Position.X < tableWidth/2 + margin ){
                 OnDrop();
             }
         }

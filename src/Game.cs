@@ -146,13 +146,13 @@ public class Game
         float width = pusherSize.Z - 12;
 
         JVector frontWallSize = new JVector(pusherSize.X, KabeHeight, sideWidth);
-        float ofset = 14;
-        // ofset moves the front wall 14 units toward +Z from the pusher's back face. This keeps it
+        float offset = 14;
+        // offset moves the front wall 14 units toward +Z from the pusher's back face. This keeps it
         // overlapping the pusher so coins cannot fall behind.
         JVector shadan1Position = new JVector(
             pusherBodyPoint.X,
             pusherBodyPoint.Y + pusherSize.Y / 2 + frontWallSize.Y / 2,
-            pusherBodyPoint.Z - pusherSize.Z / 2 - frontWallSize.Z/2 + ofset
+            pusherBodyPoint.Z - pusherSize.Z / 2 - frontWallSize.Z/2 + offset
         );
 
         stage.AddBox(shadan1Position, JVector.Zero, frontWallSize);

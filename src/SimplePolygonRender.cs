@@ -14,13 +14,13 @@ public class SimplePolygonRender
 	private static Hashtable vBufferCache = new Hashtable();
 
 	//コンストラクタ
-	public SimplePolygonRender (bool lightning=false)
+	public SimplePolygonRender (bool lighting=false)
 	{
 		// Uniform 2 is bound only in the lighting shader, so DrawVertex sets the light direction
 		// only when this flag is on.
-		enableLight = lightning;
+		enableLight = lighting;
 		//simpleシェーダプログラムの読み込み
-		if (lightning) {
+		if (lighting) {
 			program = new ShaderProgram (Language.name ("/Application/shaders/SimpleLightning.cgx"));
 					
 			//ワールド行列用の変数にuniform 0で固定する

@@ -10,7 +10,7 @@ namespace ObteVia
 		/// Eight slots per page over five pages gives 40 positions. The ids run only to 39, so the
 		/// last slot on page 5 stays empty.
 		/// </summary>
-		private const int imageNumperPerPage = 8;
+		private const int imageNumberPerPage = 8;
 		private const int imagePageMax = 5;
 		private const int lastId = 39;
 
@@ -205,7 +205,7 @@ namespace ObteVia
 			if (currentNum != 0) {
 				// Opens on the page that holds the given monster. For currentNum 17: (17 - 1) / 8
 				// + 1 = 3. Zero keeps page 1.
-				currentPage = ((currentNum - 1) / imageNumperPerPage) + 1;
+				currentPage = ((currentNum - 1) / imageNumberPerPage) + 1;
 			}
 			// Must run before the gestures are attached, because the image boxes are created in
 			// it.
@@ -300,10 +300,10 @@ namespace ObteVia
 		private void SetMonsterImage(UserDictionaly item) {
 			// Only ids inside the current page's window are drawn, and never above 39. Page 3, for
 			// example, takes ids 17 to 24.
-			if ((currentPage - 1) * imageNumperPerPage < item.Id && item.Id <= currentPage * imageNumperPerPage && item.Id <= lastId) {
+			if ((currentPage - 1) * imageNumberPerPage < item.Id && item.Id <= currentPage * imageNumberPerPage && item.Id <= lastId) {
 				// Maps the id to its slot 0 to 7 on the page. For id 19: (19 - 1) % 8 = 2, so it
 				// goes in the third box.
-				int Ynumber = (item.Id - 1) % imageNumperPerPage;
+				int Ynumber = (item.Id - 1) % imageNumberPerPage;
 				ImageBox MonsterImageBox = monsterImageBoxes [Ynumber];
 				ImageBox BadgeImageBox = badgeImageBoxes [Ynumber];
 
@@ -425,7 +425,7 @@ namespace ObteVia
 				// Strips the 7-character "Image_Y" prefix to get the slot number 1 to 8. Tapping
 				// Image_Y3 on page 2 gives (2 - 1) * 8 + 3 = 11.
 				int Rnum = int.Parse (e.Source.Name.Remove (0, 7));
-				Num = ((currentPage - 1) * imageNumperPerPage) + Rnum;
+				Num = ((currentPage - 1) * imageNumberPerPage) + Rnum;
 			}
 			//表示情報更新
 			App.game.myData.GetMonsterInfo (Num);

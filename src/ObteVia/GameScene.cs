@@ -9,7 +9,7 @@ namespace ObteVia
 {
 	public class GameScene : CPScene
 	{	
-		#region Variableses
+		#region Variables
 		
 		private TapGestureDetector menuTapGesture;
 		private TapGestureDetector dictTapGesture;

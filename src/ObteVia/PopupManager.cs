@@ -32,7 +32,7 @@ namespace ObteVia
 			return panel;
 		}
 		
-		// Popをを表示する
+		// Popを表示する
 		public static void ShowPop (JVector position, string fileAddr)
 		{
 			var p = getPanel (new Vector3 (position.X, 15, 40.5f), 3.86f, fileAddr, lifeSpan: 80, enableDepthTest: true);

@@ -79,7 +79,7 @@ namespace ObteVia
 			}
 
 			// 合計値から乱数を求める
-			var aryRandam = (float)random.NextDouble() * arySum;
+			var aryRandom = (float)random.NextDouble() * arySum;
 
 			// 確率の元になっている値からチェックしていく
 			// 合計値に対する比率ではないので注意
@@ -87,7 +87,7 @@ namespace ObteVia
 			for (var i = 0; i < table.Length; i++)
 			{
 				float arg = table[i];
-				if (aryRandam > aryStock && aryRandam < aryStock + arg)
+				if (aryRandom > aryStock && aryRandom < aryStock + arg)
 				{
 					return i;
 				}

@@ -19,7 +19,7 @@ namespace ObteVia
         public bool Active = true;
 
         private float previousZ;
-        private int comeFlont;
+        private int direction;
 
         private JVector defaultPos;
         private JMatrix defaultOrientation;
@@ -35,7 +35,7 @@ namespace ObteVia
             // depth of about 30: -30/3 - 3 = -13.
             moveMin = -((BoxShape)body.Shape).Size.Z / 3 - 3.0f; // 手前の壁に当たらない最大の位置
 
-            comeFlont = 1; //一往復目
+            direction = 1; //一往復目
 
             defaultPos = position;
             defaultOrientation = body.Orientation;
@@ -49,7 +49,7 @@ namespace ObteVia
             body.Material.Restitution = float.MinValue;
 
             // The pusher starts 20 units behind its resting point, at z = -20. That is below
-            // moveMin, but comeFlont starts at +1, so it first travels forward.
+            // moveMin, but direction starts at +1, so it first travels forward.
             body.position.Z -= 20;
         }
         
@@ -64,7 +64,7 @@ namespace ObteVia
             body.torque = JVector.Zero;
 
             float z = body.Position.Z - defaultPos.Z;
-            float speed = comeFlont * 14000;
+            float speed = direction * 14000;
 
             // プッシャー発進制御
             if (Active) {
@@ -77,8 +77,8 @@ namespace ObteVia
 
             // Direction flips only when the pusher passes a limit while still heading outward.
             // This prevents flipping again on the next frame while it is still out of range.
-            if ((z > moveMax && comeFlont > 0) || (z < moveMin && comeFlont < 0)) {
-                comeFlont = -comeFlont;
+            if ((z > moveMax && direction > 0) || (z < moveMin && direction < 0)) {
+                direction = -direction;
             }
 
             previousZ = z;
