@@ -176,11 +176,11 @@ public class CoinA : Coin
 
         // チェーンがありうる
         // ランダム召喚
-        float[] val1 = new float[]{
+        float[] weights = new float[]{
             0, 12, 0, 0, 5, 0, 0, 0, 0, 0
         };
 
-        Type type = GetRandomCoin(val1);
+        Type type = GetRandomCoin(weights);
         if (type != null) {
             BodySprite sprite = BodySpriteFactory.Create(type, RandomPosition(true, true, false, new JVector(0,30,10.5f)), true);
             PopupManager.ShowTwinkle(sprite.body.position, new Vector2(7.0f, 10f));
@@ -215,11 +215,11 @@ public class CoinB : Coin
         
         // チェーンがありうる
         // ランダム召喚
-        float[] val1 = new float[]{
+        float[] weights = new float[]{
             0, 10, 15, 1f, 20, 1f, 0, 0, 0, 0
         };
 
-        Type type = GetRandomCoin(val1);
+        Type type = GetRandomCoin(weights);
         if (type != null) {
             BodySprite sprite = BodySpriteFactory.Create(type, RandomPosition(true, true, false, new JVector(0, 30, 10.5f)), true);
             PopupManager.ShowTwinkle(sprite.body.position, new Vector2(7.0f, 10f));
@@ -251,11 +251,11 @@ public class CoinC : Coin
         
         // チェーンがありうる
         // ランダム召喚
-        float[] val1 = new float[]{
+        float[] weights = new float[]{
             0, 30, 10, 10, 20, 5, 1, 0.75f, 0, 0
         };
 
-        Type type = GetRandomCoin(val1);
+        Type type = GetRandomCoin(weights);
         if (type != null) {
             BodySprite sprite = BodySpriteFactory.Create(type, RandomPosition(true, true, false, new JVector(0, 30, 10.5f)), true);
             PopupManager.ShowTwinkle(sprite.body.position, new Vector2(7.0f, 10f));

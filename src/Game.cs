@@ -142,8 +142,8 @@ public class Game
 
         float KabeHeight = 40f;
         float sideWidth = 6.5f;
-        // width is the depth of each side wall, 12 shorter than the pusher depth (30 - 12 = 18).
-        float width = pusherSize.Z - 12;
+        // Each side wall is 12 shorter than the pusher depth (30 - 12 = 18).
+        float sideWallDepth = pusherSize.Z - 12;
 
         JVector frontWallSize = new JVector(pusherSize.X, KabeHeight, sideWidth);
         float offset = 14;
@@ -157,7 +157,7 @@ public class Game
 
         stage.AddBox(shadan1Position, JVector.Zero, frontWallSize);
 
-        JVector sideWallSize1 = new JVector(sideWidth, KabeHeight, width);
+        JVector sideWallSize1 = new JVector(sideWidth, KabeHeight, sideWallDepth);
         // The side wall touches the pusher's +X face and starts where the front wall's front face
         // ends.
         JVector sideWall1Position = new JVector(

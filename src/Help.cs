@@ -3,7 +3,7 @@ using Sce.PlayStation.Core;
 using Sce.PlayStation.HighLevel.UI;
 
 /// <summary>
-/// Help viewer that pages through the pictures in array, one at a time.
+/// Help viewer that pages through its pictures, one at a time.
 /// </summary>
 public class Help : ObteVia.CPScene
 {
@@ -117,7 +117,7 @@ public class Help : ObteVia.CPScene
 		}
 	}
 
-	string[] array = new string[]
+	string[] pages = new string[]
 	{
 		"help_01.png",
 		"help_02.png",
@@ -126,7 +126,7 @@ public class Help : ObteVia.CPScene
 		"help_05.png"
 	};
 	/// <summary>
-	/// Page numbers run from 1 to array.Length; indexing uses currentPage - 1.
+	/// Page numbers run from 1 to pages.Length; indexing uses currentPage - 1.
 	/// </summary>
 	private int currentPage = 1;
 
@@ -178,9 +178,9 @@ public class Help : ObteVia.CPScene
 		// one help picture stays in memory.
 		removeImagePerPage();
 
-		ImageBox_1.Image = new ImageAsset (Language.name("/Application/assets/images/help/"+array[currentPage - 1]));
+		ImageBox_1.Image = new ImageAsset (Language.name("/Application/assets/images/help/"+pages[currentPage - 1]));
 
-		// Page 1 is tested first, so with a single-entry array the next button would still show.
+		// Page 1 is tested first, so with a single page the next button would still show.
 		if (currentPage == 1)
 		{
 			Image_Before.Visible = false;
@@ -188,7 +188,7 @@ public class Help : ObteVia.CPScene
 			Image_Next.Visible = true;
 			Image_Next_Area.Visible = true;
 		}
-		else if (currentPage == array.Length)
+		else if (currentPage == pages.Length)
 		{
 			Image_Before.Visible = true;
 			Image_Before_Area.Visible = true;

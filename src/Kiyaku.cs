@@ -206,8 +206,8 @@ public class Kiyaku : ObteVia.CPScene
 		// Rebuilds the UI, then opens the menu with the Shop item selected.
 		App.SetupUI();
 
-		MenuDialog eDialog = new MenuDialog(MenuDialog.SelectedItem.Shop);
-		eDialog.Show();
+		MenuDialog menu = new MenuDialog(MenuDialog.SelectedItem.Shop);
+		menu.Show();
 	}
 
 }

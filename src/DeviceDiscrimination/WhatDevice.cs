@@ -30,20 +30,20 @@ namespace DeviceDiscrimination
 		/// </summary>
 		public DeviceType Discrimination()
 		{
-			DeviceType[] arr = new DeviceType[]{
+			DeviceType[] answers = new DeviceType[]{
 				this.EvaluateUserName(),
 				this.EvaluateMachineName(),
 				this.EvaluateCommandLine()
 			};
 			// For example PC, PC and Unknown give PC with two votes; three different answers give
 			// one vote each.
-			System.Collections.Generic.Dictionary<DeviceType, int> dic = new System.Collections.Generic.Dictionary<DeviceType, int>();
+			System.Collections.Generic.Dictionary<DeviceType, int> votes = new System.Collections.Generic.Dictionary<DeviceType, int>();
 			
-			foreach(DeviceType t in arr){
-				if(!dic.ContainsKey(t)){
-					dic.Add (t, 1);
+			foreach(DeviceType t in answers){
+				if(!votes.ContainsKey(t)){
+					votes.Add (t, 1);
 				}else{
-					dic[t] = dic[t]+1;
+					votes[t] = votes[t]+1;
 				}
 			}
 			
@@ -52,7 +52,7 @@ namespace DeviceDiscrimination
 			DeviceType deviceType = DeviceType.Unknown;
 			int count = 0;
 			
-			foreach(System.Collections.Generic.KeyValuePair<DeviceType, int> pair in dic){
+			foreach(System.Collections.Generic.KeyValuePair<DeviceType, int> pair in votes){
 				if(count < pair.Value){
 					count = pair.Value;
 					deviceType = pair.Key;

@@ -64,14 +64,14 @@ namespace ObteVia
 			// Only direct ImageBox children are unloaded; nested images are not reached.
 			foreach (var child in this.Children) {
 				if (child is ImageBox) {
-					var adp = child as ImageBox;
-					if (adp.Image != null) {
+					var imageBox = child as ImageBox;
+					if (imageBox.Image != null) {
 						// The image is dropped from the cache before disposal so later loads read
 						// the file again.
-						adp.Image.UnloadFromCache ();
-						Console.WriteLine ("unload image:" + adp.Image.FilePath);
-						adp.Image.Dispose ();
-						adp.Image = null;
+						imageBox.Image.UnloadFromCache ();
+						Console.WriteLine ("unload image:" + imageBox.Image.FilePath);
+						imageBox.Image.Dispose ();
+						imageBox.Image = null;
 					}
 				}
 			}

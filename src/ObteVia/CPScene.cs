@@ -25,11 +25,11 @@ namespace ObteVia
 		{
 			foreach (var child in this.RootWidget.Children) {
 				if (child is ImageBox) {
-					var adp = child as ImageBox;
-					if (adp.Image != null) {
-						adp.Image.UnloadFromCache ();
-						adp.Image.Dispose ();
-						adp.Image = null;
+					var imageBox = child as ImageBox;
+					if (imageBox.Image != null) {
+						imageBox.Image.UnloadFromCache ();
+						imageBox.Image.Dispose ();
+						imageBox.Image = null;
 					}
 				}
 			}

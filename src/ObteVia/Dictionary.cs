@@ -303,13 +303,13 @@ namespace ObteVia
 			if ((currentPage - 1) * imageNumberPerPage < item.Id && item.Id <= currentPage * imageNumberPerPage && item.Id <= lastId) {
 				// Maps the id to its slot 0 to 7 on the page. For id 19: (19 - 1) % 8 = 2, so it
 				// goes in the third box.
-				int Ynumber = (item.Id - 1) % imageNumberPerPage;
-				ImageBox MonsterImageBox = monsterImageBoxes [Ynumber];
-				ImageBox BadgeImageBox = badgeImageBoxes [Ynumber];
+				int slotIndex = (item.Id - 1) % imageNumberPerPage;
+				ImageBox MonsterImageBox = monsterImageBoxes [slotIndex];
+				ImageBox BadgeImageBox = badgeImageBoxes [slotIndex];
 
 				// On page 5, slot 6 is id 39 ((39 - 1) % 8 = 6). It always loads the open art and
 				// hides the box instead of showing close art.
-				if (currentPage == imagePageMax && Ynumber == 6) {
+				if (currentPage == imagePageMax && slotIndex == 6) {
 					//39モンスター
 					MonsterImageBox.Image = new ImageAsset(
 						Language.name("/Application/assets/images/dictionary/" + lastId + "_open.png")
@@ -396,8 +396,8 @@ namespace ObteVia
 			// Otherwise the game is unpaused.
 			App.SetupUI ();
 			if (isMenuDialog) {
-				MenuDialog dig = new MenuDialog (MenuDialog.SelectedItem.Dict);
-				dig.Show ();
+				MenuDialog menu = new MenuDialog (MenuDialog.SelectedItem.Dict);
+				menu.Show ();
 				return;
 			}
 
@@ -418,21 +418,21 @@ namespace ObteVia
 			//前画面のメモリを解放
 			Clean ();
 
-			int Num = 0;
+			int id = 0;
 			if (image.Name == "Image_Y_Last") {
-				Num = lastId;
+				id = lastId;
 			} else {
 				// Strips the 7-character "Image_Y" prefix to get the slot number 1 to 8. Tapping
 				// Image_Y3 on page 2 gives (2 - 1) * 8 + 3 = 11.
-				int Rnum = int.Parse (e.Source.Name.Remove (0, 7));
-				Num = ((currentPage - 1) * imageNumberPerPage) + Rnum;
+				int slotNumber = int.Parse (e.Source.Name.Remove (0, 7));
+				id = ((currentPage - 1) * imageNumberPerPage) + slotNumber;
 			}
 			//表示情報更新
-			App.game.myData.GetMonsterInfo (Num);
+			App.game.myData.GetMonsterInfo (id);
 			// The dictionary is saved before the detail scene is built, so the detail screen opens
 			// on the saved state.
 			App.game.myData.SaveUserDictionary (App.game.myData.userCollection);
-			UISystem.SetScene (new DictionaryDetail(Num, isMenuDialog));
+			UISystem.SetScene (new DictionaryDetail(id, isMenuDialog));
 		}
 		public void SetWidgetLayout(){
 			float BaseScreenHeight = 544;

@@ -50,15 +50,15 @@ namespace ObteVia
 		/// must be loadable paths.
 		/// </summary>
 		public T Get(string key){
-			T retry = LoadCache(key);
-			if(retry == null ){
-				retry = Create(key);
-				if(retry == null ){
+			T data = LoadCache(key);
+			if(data == null ){
+				data = Create(key);
+				if(data == null ){
 					throw new ApplicationException("cache miss: "+key+"の生成に失敗しました");
 				}
-				SaveCache(key, retry);
+				SaveCache(key, data);
 			}
-			return retry;
+			return data;
 		}
 		
 		/// <summary>
@@ -112,8 +112,8 @@ namespace ObteVia
 		{
 			// Unlike the other factories there is no null check; Get throws rather than return
 			// null, so this only matters for cached nulls.
-			Texture2D o = Get (key);
-			o.Dispose ();
+			Texture2D texture = Get (key);
+			texture.Dispose ();
 			base.Remove (key);
 		}
 	}

@@ -253,16 +253,16 @@ namespace ObteVia
 			}
 			
 			// ランプの表示更新
-			foreach(Widget decoyBox in RootWidget.Children){
+			foreach(Widget widget in RootWidget.Children){
 				// Lamps are found by name every frame, so renaming a lamp widget or adding another
 				// child whose name starts with "Image_Coin_" and ends in a non-number would make
 				// int.Parse throw.
-				if(decoyBox is ImageBox && decoyBox.Name.StartsWith("Image_Coin_")){
+				if(widget is ImageBox && widget.Name.StartsWith("Image_Coin_")){
 					// Strips the 11-character prefix "Image_Coin_" so "Image_Coin_3" parses to 3.
 					// The prefix filter also excludes Image_Coin5_* and Image_Coin4_*, whose names
 					// lack the underscore after "Coin".
-					int num = int.Parse(decoyBox.Name.Remove(0, 11));
-					ImageBox box = decoyBox as ImageBox;
+					int num = int.Parse(widget.Name.Remove(0, 11));
+					ImageBox box = widget as ImageBox;
 					
 					// A lamp is lit when its number is at most coinRest, so coinRest 2 lights
 					// lamps 1 and 2; zero or less leaves all four off.
@@ -486,7 +486,7 @@ namespace ObteVia
 		/// </summary>
 		public void SetWidgetLayout ()
 		{  
-			float designHeightSum =  544.0f;
+			float baseDesignHeight =  544.0f;
 			
 			this.DesignWidth = 960.0f;
 			// Height follows the screen aspect ratio at a fixed width of 960; a 960 by 544 screen
@@ -495,7 +495,7 @@ namespace ObteVia
 			
 			// Ratio of actual design height to 544. With a 960 by 600 screen DesignHeight is 600
 			// and the rate is about 1.103, so a widget at Y 203 moves to about 224.
-			float rateDHS = this.DesignHeight / designHeightSum;
+			float heightRate = this.DesignHeight / baseDesignHeight;
 			
 			// 
 			// Image_Dict
@@ -693,11 +693,11 @@ namespace ObteVia
 			
 			// Only Y positions of image boxes are scaled; sizes, X positions and Label_1 keep
 			// their design values. The guard skips scaling when the rate is zero.
-			if(rateDHS != 0){
+			if(heightRate != 0){
 				foreach(Widget widget in this.RootWidget.Children){
 					if(widget is ImageBox){
 						var image = widget as ImageBox;
-						image.SetPosition(image.X, image.Y * rateDHS);
+						image.SetPosition(image.X, image.Y * heightRate);
 					}
 				}
 			}

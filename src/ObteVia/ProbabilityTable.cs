@@ -34,19 +34,19 @@ namespace ObteVia
 		/// </param>
 		public void SetMax(float sumValue = 100f)
 		{
-			float sumValue2 = 0f;
+			float total = 0f;
 			foreach(var t in table){
-				sumValue2 += t;
+				total += t;
 			}
 
 			var list = new List<float>(table);
-			list.Add(sumValue - sumValue2);
+			list.Add(sumValue - total);
 
 			if (values != null)
 			{
-				var values2 = new List<T>(values);
-				values2.Add(default(T));
-				this.values = values2.ToArray();
+				var valueList = new List<T>(values);
+				valueList.Add(default(T));
+				this.values = valueList.ToArray();
 			}
 			this.table = list.ToArray();
 		}

@@ -114,7 +114,7 @@ namespace ObteVia
 		/// Time.
 		/// </summary>
 		static int getAvailableIndex(){
-			double maxtime = double.MaxValue;
+			double minTime = double.MaxValue;
 			int choice = int.MaxValue;
 			
 			for(int i=0;i< keys.Length; i++){
@@ -125,9 +125,9 @@ namespace ObteVia
 				
 				if(players[i].Status == SoundStatus.Stopped ){
 					return i;
-				}else if(maxtime > players[i].Time)
+				}else if(minTime > players[i].Time)
 				{
-					maxtime = players[i].Time;
+					minTime = players[i].Time;
 					choice = i;
 				}
 			}
@@ -138,12 +138,12 @@ namespace ObteVia
 		static void SetPlayer(SoundPlayer player, string key){
 			int choice = getAvailableIndex ();
 			
-			SoundPlayer pre = players[choice];
-			if(pre != null){
-				if(pre.Status == SoundStatus.Playing){
-					pre.Stop();
+			SoundPlayer previous = players[choice];
+			if(previous != null){
+				if(previous.Status == SoundStatus.Playing){
+					previous.Stop();
 				}
-				pre.Dispose ();
+				previous.Dispose ();
 			}
 			players[choice] = player;
 			keys[choice] = key;

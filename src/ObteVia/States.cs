@@ -18,7 +18,7 @@ namespace ObteVia
 		/// Starts true so OnStart runs once on the first Update, before the subclass's own update
 		/// work.
 		/// </summary>
-		bool started = true;
+		bool starting = true;
 		public bool StateEnd = false;
 		public BodySprite owner;
 		protected static Random random = new Random();
@@ -30,9 +30,9 @@ namespace ObteVia
 		public virtual void OnStart(){}
 		
 		public virtual void Update(){
-			if(started){
+			if(starting){
 				OnStart ();
-				started = false;
+				starting = false;
 			}
 		}
 	}
