@@ -187,7 +187,6 @@ public class ImagePanel : BodySprite
         var preEnableMode = graphics.GetEnableMode();
         graphics.Enable(EnableMode.DepthTest, this.enableDepthTest);
 
-        var preCullFace = graphics.GetCullFace();
         program.SetSpriteWorld(GetWorldMatrix(), this.enableOrtho);
         graphics.SetTexture(0, texture);
 

@@ -52,12 +52,6 @@ namespace Sce.PlayStation.Core.Graphics
 	[Flags]
 	public enum EnableMode { None = 0, Blend = 1, CullFace = 2, DepthTest = 4, Dither = 8, ScissorTest = 16, StencilTest = 32 }
 
-	public struct CullFace
-	{
-		public CullFaceMode Mode;
-		public CullFaceDirection Direction;
-	}
-
 	public class FrameBuffer
 	{
 		public int Width { get { return 960; } }
@@ -71,7 +65,6 @@ namespace Sce.PlayStation.Core.Graphics
 		readonly FrameBuffer screen = new FrameBuffer();
 		readonly Stopwatch sinceSwap = Stopwatch.StartNew();
 		EnableMode enableMode;
-		CullFace cullFace;
 		ShaderProgram shaderProgram;
 
 		public FrameBuffer Screen { get { return screen; } }
@@ -80,8 +73,7 @@ namespace Sce.PlayStation.Core.Graphics
 		public void Clear() { }
 		public void Enable(EnableMode mode, bool status) { enableMode = status ? enableMode | mode : enableMode & ~mode; }
 		public EnableMode GetEnableMode() { return enableMode; }
-		public void SetCullFace(CullFaceMode mode, CullFaceDirection direction) { cullFace.Mode = mode; cullFace.Direction = direction; }
-		public CullFace GetCullFace() { return cullFace; }
+		public void SetCullFace(CullFaceMode mode, CullFaceDirection direction) { }
 		public void SetBlendFunc(BlendFuncMode mode, BlendFuncFactor src, BlendFuncFactor dst) { }
 		public void SetShaderProgram(ShaderProgram program) { shaderProgram = program; }
 		public ShaderProgram GetShaderProgram() { return shaderProgram; }
